@@ -130,9 +130,8 @@ namespace VarSudoMobile
 
             private static string getConfigFile()
             {
-                // CodeBase is given as a URI, so the directory string may keep a scheme prefix;
                 // the file is looked for beside the assembly.
-                string location = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string location = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 return location + "\\VarSudoMobile.cfg";
             }
         }

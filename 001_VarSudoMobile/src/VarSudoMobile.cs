@@ -1401,7 +1401,7 @@ namespace VarSudoMobile
         /// <param name="r2u">rule2 clickable</param>
         public static string getDBFile(int r, int c, bool r2u)
         {
-            string exe = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string exe = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Without rule 2 the file has the suffix _3, except for grids with a single row of
             // boxes.
             if (!r2u && r != 1)
@@ -1418,7 +1418,7 @@ namespace VarSudoMobile
         /// <returns>string of file</returns>
         public static string getGeoFile(int s, bool topoOrAri)
         {
-            string exe = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string exe = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (!topoOrAri)
                 return exe + "\\db" + s + "ari.txt";
             else

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using VarSudoConfig;
+using static VarSudoPC.VarSudoConfig;
 
 namespace VarSudoPC
 {
