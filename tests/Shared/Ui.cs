@@ -100,26 +100,21 @@ namespace Tests
         public Game Start(int n, int shape, bool load, params int[] rules)
         {
             Press(n - 3);
+            MainMenu("menuItemNext");
+            Press(shape);
+            Press(load ? 10 : 11);
 #if PC
             MainMenu("menuItemNext");
-            Press(shape);
-            Press(load ? 10 : 11);
-            MainMenu("menuItemNext");
-            if (!load)
-            {
-                foreach (int r in rules) Press(r);
-                MainMenu("menuItemNext");
-            }
-#else
-            Press(load ? 10 : 11);
-            Press(shape);
-            Press(load ? 10 : 11);
-            if (!load)
-            {
-                foreach (int r in rules) Press(r);
-                Press(11);
-            }
 #endif
+            if (!load)
+            {
+                foreach (int r in rules) Press(r);
+#if PC
+                MainMenu("menuItemNext");
+#else
+                Press(11);
+#endif
+            }
             return Game;
         }
 
@@ -131,6 +126,8 @@ namespace Tests
         public int Cursor => Get<int>(Game, "arrayTxtBoxIndex");
         public void Menu(string item) => Get<MenuItem>(Game, item).PerformClick();
         public void Button(string name) => Click(Get<Button>(Game, name));
+        public void Focus(int i) => Call(Cell(i), "OnGotFocus", EventArgs.Empty);
+        public void Press(System.Windows.Forms.Keys k) => Call(Cell(Cursor), "OnKeyDown", new KeyEventArgs(k));
         public void Key(int k) => Click(Get<Button[]>(Game, "keyboardButton")[k]);
         public void Keys(string digits)
         {

@@ -335,7 +335,7 @@ namespace VarSudoMobile
 					// the left edge. For orders 9, buttons 5 to 9 move down.
 					if(i >=  ((keyboardRows+2)/2))
 					{
-						pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*2*(i-((keyboardRows+1+((keyboardRows+1)%2))/2 + ((keyboardRows+1)%2)))/(keyboardRows+1+((keyboardRows+1)%2)));
+						pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*2*(i-(keyboardRows+1+((keyboardRows+1)%2))/2 + ((keyboardRows+1)%2))/(keyboardRows+1+((keyboardRows+1)%2)));
 						pointY = VarSudoConfig.SudokuScreen.keyboardPosition+VarSudoConfig.SudokuScreen.moveButtonsHeigth+VarSudoConfig.SudokuScreen.buttonDistance;
 					}
 					l_keyboardButton.Location = new System.Drawing.Point(pointX, pointY);

@@ -1163,6 +1163,7 @@ namespace VarSudoPC
             {
                 arrayTxtBox[i1].BackColor = Color.White;
                 arrayTxtBox[i1].ForeColor = Color.Black;
+                arrayTxtBox[i1].Font = (Font)fontBig;
             }
             varSudoMode = VarSudoMode.VarSudoLoadMode;
             databaseLoadEntry();
@@ -1885,18 +1886,19 @@ namespace VarSudoPC
 
         /// <summary>
         /// Toggles digit j in the cursor cell's candidate list by appending it or removing it. The
-        /// digit is written with ToString, so a value of 10 or more is two characters.
+        /// digit is written as the grid's symbol, so 10 to 12 are a, b and c.
         /// </summary>
         string smallFontWrite(int j)//Based on a digit the Number is added in the graphicString, which soll be written
         {
+            string digit = VarSudoConfig.SudokuScreen.sudoDigits[j - 1].ToString();
             string StringOfPossibilities = arrayTxtBox[arrayTxtBoxIndex].Text; // Load a potential string to manipulate
             int index;
-            if ((index = StringOfPossibilities.IndexOf(j.ToString())) == -1) //Digit doesnt exist in String
+            if ((index = StringOfPossibilities.IndexOf(digit)) == -1) //Digit doesnt exist in String
             {
                 if (StringOfPossibilities == "")//Is the String Empty
-                    StringOfPossibilities = j.ToString(); // make from String a digit string
+                    StringOfPossibilities = digit; // make from String a digit string
                 else
-                    StringOfPossibilities = StringOfPossibilities.Insert(StringOfPossibilities.Length, j.ToString());
+                    StringOfPossibilities = StringOfPossibilities.Insert(StringOfPossibilities.Length, digit);
             }
             else
                 StringOfPossibilities = StringOfPossibilities.Remove(index, 1); //delete digit from string
