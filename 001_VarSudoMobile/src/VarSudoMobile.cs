@@ -703,8 +703,8 @@ namespace VarSudoMobile
                 int tmp = r.Next(0, len * len);
                 while (calcSudo.sudoField.getField(tmp).Length == 1)
                     tmp = r.Next(0, len * len);
-                calcSudo.sudoField.setField(tmp, "" + i);
-                arrayTxtBox[tmp].Text = "" + i;
+                calcSudo.sudoField.setField(tmp, "" + VarSudoConfig.SudokuScreen.sudoDigits[i - 1]);
+                arrayTxtBox[tmp].Text = "" + VarSudoConfig.SudokuScreen.sudoDigits[i - 1];
                 createSudoNumberString();
             }
             if (randomNumbers == 0)
@@ -854,7 +854,7 @@ namespace VarSudoMobile
             int[] frequency = new int[rows * cols];
             for (int i = 0; i < rows * cols * rows * cols; i++)
             {
-                sudoTopologyOrArithmetic = sudoTopologyOrArithmetic + topoColor[i];
+                sudoTopologyOrArithmetic = sudoTopologyOrArithmetic + (topoColor[i] == 0 ? '0' : VarSudoConfig.SudokuScreen.sudoDigits[topoColor[i] - 1]);
                 if (topoColor[i] != 0) frequency[topoColor[i] - 1]++;
             }
             // in arithmetic region we can have unlimited number of regions but topology sudoku may only have rows*cols number of regions.

@@ -876,8 +876,8 @@ namespace VarSudoMobile
 						{
 							randomIndex = nr.Next(0, orders*orders);
 						}
-						calcSudo.sudoField.setField(randomIndex, i.ToString());
-						arrayTxtBox[randomIndex].Text = i.ToString();
+						calcSudo.sudoField.setField(randomIndex, VarSudoConfig.SudokuScreen.sudoDigits[i-1].ToString());
+						arrayTxtBox[randomIndex].Text = VarSudoConfig.SudokuScreen.sudoDigits[i-1].ToString();
 						createSudoNumberString();
 					}
 				}
@@ -1051,7 +1051,7 @@ namespace VarSudoMobile
 		}
 
 		/// <summary>
-		/// Turns topoColor into the geometry string, one group number per cell with 0 for no group.
+		/// Turns topoColor into the geometry string, one group digit per cell with 0 for no group.
 		/// For topology, every group must have either 0 cells or exactly orders cells. For 6x6, a
 		/// group with 5 cells is refused.
 		/// </summary>
@@ -1062,7 +1062,7 @@ namespace VarSudoMobile
 			int[] topoSum = new int[rows*cols];
 			for (int i = 0; i < rows*cols*rows*cols; i++)
 			{
-				sudoTopologyOrArithmetic+=topoColor[i];
+				sudoTopologyOrArithmetic+=(topoColor[i] == 0 ? '0' : VarSudoConfig.SudokuScreen.sudoDigits[topoColor[i]-1]);
 				// Group numbers run from 1 to orders, so topoSum[n-1] counts group n.
 				if(topoColor[i] != 0) topoSum[topoColor[i]-1]++;
 			}

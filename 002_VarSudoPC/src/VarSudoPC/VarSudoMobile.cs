@@ -830,8 +830,8 @@ namespace VarSudoPC
                     randVal = rand.Next(0, sudokuFieldLength * sudokuFieldLength);
                 } while (calcSudo.sudoField.getField(randVal).Length == 1);
               
-                calcSudo.sudoField.setField(randVal, numbValue.ToString());
-                arrayTxtBox[randVal].Text = numbValue.ToString();
+                calcSudo.sudoField.setField(randVal, VarSudoConfig.SudokuScreen.sudoDigits[numbValue - 1].ToString());
+                arrayTxtBox[randVal].Text = VarSudoConfig.SudokuScreen.sudoDigits[numbValue - 1].ToString();
                 createSudoNumberString();
             }
 
@@ -984,9 +984,9 @@ namespace VarSudoPC
         }
 
         /// <summary>
-        /// Turns the painted colours into the region string, with '0' for unpainted cells. It
-        /// returns false if any used colour does not cover exactly n cells. For 4x4, each used
-        /// colour must hold exactly 4 cells.
+        /// Turns the painted colours into the region string, one digit a cell, with '0' for
+        /// unpainted cells. For regions it returns false if any used colour does not cover exactly
+        /// n cells. For 4x4, each used colour must hold exactly 4 cells.
         /// </summary>
         bool fillSudoTopology()
         {
@@ -996,16 +996,17 @@ namespace VarSudoPC
             // copy the colors into the topology string
             for (int i1 = 0; i1 < rows*cols*rows*cols; i1++)
             {
-                sudoTopologyOrArithmetic += topoColor[i1];
+                sudoTopologyOrArithmetic += (topoColor[i1] == 0 ? '0' : VarSudoConfig.SudokuScreen.sudoDigits[topoColor[i1] - 1]);
                 if (topoColor[i1] != 0)
                     check[topoColor[i1] - 1]++;
             }
 
-            for (int i1 = 0; i1 < rows * cols; i1++)
-            {
-                if (check[i1] != 0 && check[i1] != rows * cols)
-                    return false;
-            }
+            if (menuSolve.Text != "Set Ari" && menuSolve.Text != "Choose Ari")
+                for (int i1 = 0; i1 < rows * cols; i1++)
+                {
+                    if (check[i1] != 0 && check[i1] != rows * cols)
+                        return false;
+                }
             
             return true;
         }
