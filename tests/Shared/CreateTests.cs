@@ -12,7 +12,7 @@ namespace Tests
         // Two solutions under 012; the parity classes (1 odd, 2 even) of the first make it unique.
         const string Two = "0034001000400301", Two1 = "1234341221434321", Parity = "1212121221212121";
 
-        static string[] Lines(App app, string name) =>
+        static string[] Lines(string name) =>
             File.ReadAllLines(Path.Combine(App.Dir, name)).Where(l => l != "").ToArray();
 
         // Job 9: type givens, Set Numb, the unique puzzle is appended once.
@@ -25,11 +25,11 @@ namespace Tests
                 app.Keys(Unique);
                 app.Menu("menuSolve");
                 Assert.Equal("Unique Solution", app.Status);
-                Assert.Equal(new[] { "012 " + Unique + " " }, Lines(app, "db2x2.txt"));
+                Assert.Equal(new[] { "012 " + Unique + " " }, Lines("db2x2.txt"));
                 app.Menu("menuItemChangeConfiguration");
                 app.Menu("menuSolve");
                 Assert.Equal("Unique Solution", app.Status);
-                Assert.Single(Lines(app, "db2x2.txt"));
+                Assert.Single(Lines("db2x2.txt"));
             }
         }
 
@@ -54,8 +54,8 @@ namespace Tests
                 Assert.Equal("Unique Solution", app.Status);
                 app.Menu("menuSolve");
                 Assert.Equal(JigsawSolution, app.Grid(4));
-                Assert.Equal(new[] { Jigsaw }, Lines(app, "db4topo.txt"));
-                Assert.Equal(new[] { "016 " + JigsawGivens + " " + Jigsaw }, Lines(app, "db1x4.txt"));
+                Assert.Equal(new[] { Jigsaw }, Lines("db4topo.txt"));
+                Assert.Equal(new[] { "016 " + JigsawGivens + " " + Jigsaw }, Lines("db1x4.txt"));
             }
         }
 
@@ -73,7 +73,7 @@ namespace Tests
                 app.Keys(regions);
                 app.Menu("menuSolve");
                 Assert.Equal("Unique Solution", app.Status);
-                Assert.Equal(new[] { regions }, Lines(app, "db10topo.txt"));
+                Assert.Equal(new[] { regions }, Lines("db10topo.txt"));
             }
         }
 
@@ -93,8 +93,8 @@ namespace Tests
                 Assert.Equal("Unique Solution", app.Status);
                 app.Menu("menuSolve");
                 Assert.Equal(Two1, app.Grid(4));
-                Assert.Equal(new[] { Parity }, Lines(app, "db4ari.txt"));
-                Assert.Equal(new[] { "0127 " + Two + " " + Parity }, Lines(app, "db2x2.txt"));
+                Assert.Equal(new[] { Parity }, Lines("db4ari.txt"));
+                Assert.Equal(new[] { "0127 " + Two + " " + Parity }, Lines("db2x2.txt"));
             }
         }
 
@@ -117,7 +117,7 @@ namespace Tests
                 Assert.Equal("Unique Solution", app.Status);
                 app.Menu("menuSolve");
                 Assert.Equal(JigsawSolution, app.Grid(4));
-                Assert.Equal(2, Lines(app, "db4topo.txt").Length);
+                Assert.Equal(2, Lines("db4topo.txt").Length);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Tests
                 app.Start(6, 3, false);
                 app.Menu("menuItemAutoConfigure");
                 Assert.Equal("Unique Solution", app.Status);
-                string givens = Lines(app, "db2x3.txt").Single().Split(' ')[1];
+                string givens = Lines("db2x3.txt").Single().Split(' ')[1];
                 Assert.Equal(1, Solutions(givens.ToCharArray(), 2, 3, 2));
             }
         }
@@ -144,7 +144,7 @@ namespace Tests
                 app.Start(12, 5, false);
                 app.Menu("menuItemAutoConfigure");
                 Assert.Equal("Unique Solution", app.Status);
-                string givens = Lines(app, "db3x4.txt").Single().Split(' ')[1];
+                string givens = Lines("db3x4.txt").Single().Split(' ')[1];
                 Assert.Equal(144, givens.Length);
                 Assert.Contains('b', givens);
             }

@@ -43,11 +43,9 @@ namespace Tests
             if (!written.Contains(name)) written.Add(name);
         }
 
-        public string Read(string name) => File.ReadAllText(Path.Combine(Dir, name));
-
         public void Dispose()
         {
-            foreach (Form f in new List<Form>(Application.OpenForms.Count == 0 ? new Form[0] : Forms())) f.Dispose();
+            foreach (Form f in new List<Form>(Forms())) f.Dispose();
             Main.Dispose();
             foreach (string name in written) File.Delete(Path.Combine(Dir, name));
             File.WriteAllText(Path.Combine(Dir, "VarSudoMobile.cfg"), shippedCfg);
