@@ -544,6 +544,7 @@ namespace VarSudoMobile {
         /// </summary>
 		private void menuItemBack2_Click(object sender, System.EventArgs e) {
 			this.sudokuPlayer.Show();
+			this.sudokuPlayer.BringToFront();
 		}
         #endregion
 

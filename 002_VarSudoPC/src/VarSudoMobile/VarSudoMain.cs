@@ -672,6 +672,7 @@ namespace VarSudoMobile
 			// The menu entry stays disabled until setLast has made sudokuPlayer, so it is never
 			// null here.
 			sudokuPlayer.Show();
+			sudokuPlayer.BringToFront();
 		}
 		
 	}

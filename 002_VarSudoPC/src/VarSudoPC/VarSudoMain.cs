@@ -363,6 +363,7 @@ namespace VarSudoPC
         private void menuItemBack2_Click(object sender, EventArgs e)
         {
             sudokuPlayer.Show();
+            sudokuPlayer.BringToFront();
         }
 
         #region Windows Form Designer generated code
