@@ -494,7 +494,9 @@ namespace VarSudoMobile
                     /* no more symbols to fill in */
                     if (field.solutionExists == 1)  // if no (second!) solution is there
                     {
-                        // Exactly one solution has been seen across the whole search.
+                        // Exactly one solution has been seen across the whole search, which is
+                        // copied into the caller's field.
+                        SudoField.copyField(field, this.possibleSolution);
                         return 0; // done!
                     }
                     else
@@ -504,6 +506,7 @@ namespace VarSudoMobile
                 }
 
                 /* check if valid! - setted index */
+                this.tryAndErrorField.algorithmNumber = 0;
                 if (this.checkConfiguration(this.tryAndErrorField) == 1)
                 {
                     // solutionExists lives on the caller's field, so counting runs on across calls

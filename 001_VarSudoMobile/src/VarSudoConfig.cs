@@ -56,10 +56,10 @@ namespace VarSudoMobile
             /// </summary>
             private static bool setFromFile()
             {
-                // A key left out of the file is stored as 0, since both values are written back
-                // after a good read.
-                int deviceHeigth = 0;
-                int deviceWidth = 0;
+                // A key left out of the file keeps its current value, since both values are written
+                // back after a good read.
+                int deviceHeigth = VarSudoConfig.deviceHeigth;
+                int deviceWidth = VarSudoConfig.deviceWidth;
                 bool found = false;
                 string[] line;
                 string fileLine;
@@ -175,13 +175,13 @@ namespace VarSudoMobile
                 // Sizes are scaled from an 800 high base, e.g. height 1024 gives distance
                 // 1024*5/800 = 6.
                 buttonDistance = ((VarSudoConfig.DisplaySize.displayHeigth) * 5) / 800;
-                // Two buttons share the device width less four gaps, e.g. (480-20)/2 = 230.
-                buttonWidth = ((VarSudoConfig.deviceWidth) - (buttonDistance * 4)) / 2;
+                // Two buttons share the display width less four gaps, e.g. (480-20)/2 = 230.
+                buttonWidth = ((VarSudoConfig.DisplaySize.displayWidth) - (buttonDistance * 4)) / 2;
                 buttonHeigth = ((VarSudoConfig.DisplaySize.displayHeigth) * 78) / 800;
                 buttonPosX1 = buttonDistance;
                 // The right button begins after the left one plus three gaps, e.g. 230+15 = 245,
                 // which leaves one gap at the right edge.
-                buttonPosX2 = ((VarSudoConfig.deviceWidth) - (buttonDistance * 4)) / 2 + buttonDistance * 3;
+                buttonPosX2 = ((VarSudoConfig.DisplaySize.displayWidth) - (buttonDistance * 4)) / 2 + buttonDistance * 3;
                 buttonPosY1 = ((VarSudoConfig.DisplaySize.displayHeigth) * 150) / 800;
 
                 buttonFont = "Tahoma";

@@ -329,7 +329,7 @@ namespace VarSudoMobile
                     buttonM_Click(sender, e);
                     break;
                 case Keys.T:
-                    buttonT_Click(sender, e);
+                    if (buttonT.Visible) buttonT_Click(sender, e);
                     break;
                 case Keys.P:
                     buttonP_Click(sender, e);
@@ -1263,6 +1263,8 @@ namespace VarSudoMobile
                                     sudokuPreconfiguredNumbers = spl[1];
                                     if (len > 2)
                                     sudoTopologyOrArithmetic = spl[2];
+                                    else
+                                    sudoTopologyOrArithmetic = "";
                                 }
                             }
                             else if (sudokuRules == spl[0])
@@ -1273,15 +1275,18 @@ namespace VarSudoMobile
                                     sudokuPreconfiguredNumbers = spl[1];
                                     if (len > 2)
                                     sudoTopologyOrArithmetic = spl[2];
+                                    else
+                                    sudoTopologyOrArithmetic = "";
                                 }
                             }
                         }
                     }
                 }
-                // With no matching entry the rules fall back to "01" with an empty puzzle.
+                // With no matching entry the puzzle is empty; without preset rules the rules fall
+                // back to "01".
                 if (databaseLoadNumberMax == 0)
                 {
-                    sudokuRules = "01";
+                    if (!dbModeRules) sudokuRules = "01";
                     sudokuPreconfiguredNumbers = "";
                     sudoTopologyOrArithmetic = "";
                 }

@@ -78,6 +78,7 @@ namespace Tests
         }
 
         // Job 3: the window size comes from VarSudoMobile.cfg; without it a message, then 480x800.
+        // In landscape the buttons end where the title ends.
         [Fact]
         public void WindowSizeFromTheConfigFile()
         {
@@ -85,6 +86,9 @@ namespace Tests
             {
                 using (var main = new VarSudoMain())
                     Assert.Equal(new Size(600, 1000), main.ClientSize);
+                app.Write("VarSudoMobile.cfg", "deviceHeigth=600\ndeviceWidth=1000\n");
+                using (var wide = new VarSudoMain())
+                    Assert.Equal(App.Get<Label>(wide, "labelSudoku").Right, App.Get<Button[]>(wide, "s0")[1].Right);
                 app.Write("VarSudoMobile.cfg", "deviceHeigth=800\ndeviceWidth=480\n");
                 new VarSudoMain().Dispose();
                 File.Delete(Path.Combine(App.Dir, "VarSudoMobile.cfg"));

@@ -206,6 +206,11 @@ namespace Tests
                 Assert.Equal("1", app.Cell(0).Text);
                 app.Press(Keys.A);
                 Assert.Equal("1", app.Cell(0).Text);
+
+                // T while creating, before any solve, gives no hint.
+                app.Start(4, 3, false);
+                app.Press(Keys.T);
+                Assert.Equal("Fill out Numbers", app.Status);
             }
         }
 #endif

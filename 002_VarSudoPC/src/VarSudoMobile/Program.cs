@@ -10,7 +10,7 @@ namespace VarSudoMobile
 		/// Windows Forms expects STA threads; with MTA, things such as the clipboard and common
 		/// dialogs can fail.
 		/// </summary>
-		[System.MTAThread()]
+		[System.STAThread()]
 		static void Main() 
 		{
 			Application.Run(new VarSudoMain());

@@ -51,13 +51,12 @@ namespace VarSudoMobile
 			}
 			
 			/// <summary>
-			/// Keys the file leaves out stay 0, and since both fields are always set this
-			/// overwrites the default size with 0. After a parse or open error the existing sizes
-			/// are kept.
+			/// Keys the file leaves out keep their current size. After a parse or open error the
+			/// existing sizes are kept.
 			/// </summary>
 			private static bool setFromFile()
 			{
-				int h = 0, w = 0;
+				int h = deviceHeigth, w = deviceWidth;
 				String line;
 				bool setFromFileOK = false;
 				

@@ -437,7 +437,7 @@ namespace VarSudoMobile
 					buttonM_Click(sender, e);
 					break;
 				case Keys.T:
-					buttonT_Click(sender, e);
+					if(buttonT.Visible) { buttonT_Click(sender, e); }
 					break;
 				case Keys.P:
 					buttonP_Click(sender, e);
@@ -1554,6 +1554,8 @@ namespace VarSudoMobile
 										sudokuPreconfiguredNumbers = substrings[1];
 										if(subsize > 2)
 											sudoTopologyOrArithmetic = substrings[2];
+										else
+											sudoTopologyOrArithmetic = "";
 									}
 								}
 								else if(sudokuRules == substrings[0])
@@ -1565,16 +1567,19 @@ namespace VarSudoMobile
 										sudokuPreconfiguredNumbers = substrings[1];
 										if(subsize > 2)
 											sudoTopologyOrArithmetic = substrings[2];
+										else
+											sudoTopologyOrArithmetic = "";
 									}
 								}
 							}
 						}
 					}
 				}
-				// If the file has no usable entry, rules fall back to "01" with an empty grid.
+				// If the file has no usable entry, the grid is empty; without preset rules the rules
+				// fall back to "01".
 				if(databaseLoadNumberMax == 0)
 				{
-					sudokuRules = "01";
+					if(!dbModeRules) { sudokuRules = "01"; }
 					sudokuPreconfiguredNumbers = "";
 					sudoTopologyOrArithmetic = "";
 				}

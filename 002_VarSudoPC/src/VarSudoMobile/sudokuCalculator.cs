@@ -384,13 +384,17 @@ namespace VarSudoMobile
                 if (j == ambigousCellDigits)
                 {
                     // The whole counter has been run through; one stored solution means it is
-                    // unique.
+                    // unique and is copied into the field.
                     if (field.solutionExists == 1)
+                    {
+                        SudoField.copyField(field, possibleSolution);
                         return 0; //exactly one solution
+                    }
                       
                     return -1;//no solution at all
                 }
                 //test is still necessary for false solution indicators!!
+                tryAndErrorField.algorithmNumber = 0;
                 if (checkConfiguration(tryAndErrorField) == 1)
                 {
                     if (field.solutionExists == 0)

@@ -8,7 +8,7 @@ namespace VarSudoPC
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         static void Main()
         {
             // The menu form stays the main form, so closing it ends the application.

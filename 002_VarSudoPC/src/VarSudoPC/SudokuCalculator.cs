@@ -393,12 +393,16 @@ namespace VarSudoPC
 				if (indexOfFieldIndex == numberOfUnkows)
 				{
 					if (field.solutionExists == 1)
+					{
+						SudoField.copyField(field, possibleSolution);
 						return 0;
+					}
 					return -1;
 				}
 
 				// checkConfiguration returns 1 only if the trial grid had algorithmNumber 0 and
 				// shows no conflict.
+				tryAndErrorField.algorithmNumber = 0;
 				if (checkConfiguration(tryAndErrorField) == 1)
 				{
 					if (field.solutionExists == 0)

@@ -58,10 +58,11 @@ namespace VarSudoPC
                     // read simple config file
                     string configFile = getConfigFile();
                     string configText;
+                    System.IO.StreamReader infile = null;
                     try
                     {
                         System.IO.FileStream fs = new System.IO.FileStream(configFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                        System.IO.StreamReader infile = new System.IO.StreamReader(fs, System.Text.Encoding.ASCII);
+                        infile = new System.IO.StreamReader(fs, System.Text.Encoding.ASCII);
                         while (!infile.EndOfStream)
                         {
                             configText = infile.ReadLine(); 
@@ -87,13 +88,13 @@ namespace VarSudoPC
                         VarSudoConfig.deviceHeigth = xHeigth;
                         VarSudoConfig.deviceWidth = xWidth;
                         fileOk = true;
-                        infile.Close();
                      }
                     catch (Exception)
                     {
                         // The message says 400, but the default deviceWidth kept here is 480.
                         System.Windows.Forms.MessageBox.Show("Config file error, use standard value deviceHeigth=800, deviceWidth=400");
                     }
+                    if (infile != null) infile.Close();
                     return fileOk;
              }
  
@@ -142,11 +143,11 @@ namespace VarSudoPC
                 buttonDistance = VarSudoConfig.DisplaySize.displayHeigth * 5 / 800;
                 // Two buttons side by side with margins: for width 480 and distance 5, each button
                 // is 230 wide.
-                buttonWidth = (VarSudoConfig.deviceWidth - buttonDistance * 4) / 2;
+                buttonWidth = (VarSudoConfig.DisplaySize.displayWidth - buttonDistance * 4) / 2;
                 buttonHeigth = VarSudoConfig.DisplaySize.displayHeigth * 78 / 800;
                 buttonPosX1 = buttonDistance;
                 // The right column starts at 230 + 15 = 245 for a width of 480.
-                buttonPosX2 = (VarSudoConfig.deviceWidth - buttonDistance * 4) / 2 + buttonDistance * 3;
+                buttonPosX2 = (VarSudoConfig.DisplaySize.displayWidth - buttonDistance * 4) / 2 + buttonDistance * 3;
                 buttonPosY1 = VarSudoConfig.DisplaySize.displayHeigth * 150 / 800;
                 buttonFont = "Tahoma";
                 buttonFontStyle = FontStyle.Bold;

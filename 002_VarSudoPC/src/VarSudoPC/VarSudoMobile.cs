@@ -1397,6 +1397,7 @@ namespace VarSudoPC
                                    {
                                        sudoTopologyOrArithmetic = instrRules[2];
                                    }
+                                   else sudoTopologyOrArithmetic = "";
                                }
                            
                            }
@@ -1415,6 +1416,7 @@ namespace VarSudoPC
                                         {
                                             sudoTopologyOrArithmetic = instrRules[2];
                                         }
+                                        else sudoTopologyOrArithmetic = "";
                                    }
                                 }
                             }
@@ -1422,10 +1424,11 @@ namespace VarSudoPC
                     }
                 }
 
-                // An empty or unmatched file falls back to rules 0 and 1 with an empty grid.
+                // An empty or unmatched file gives an empty grid; without preset rules the rules
+                // fall back to 0 and 1.
                 if (databaseLoadNumberMax == 0)
                 {
-                    sudokuRules = "01";
+                    if (!dbModeRules) sudokuRules = "01";
                     sudokuPreconfiguredNumbers = "";
                     sudoTopologyOrArithmetic = "";
                 }
