@@ -229,7 +229,7 @@ namespace VarSudoMobile
         }
 
         /// <summary>
-        /// Rule 4b: find a value that can placed in one element of a row, column or subField
+        /// find a value that can placed in one element of a row, column or subField
         /// </summary>
         /// <param name="field">sudokufield for finding!</param>
         /// <returns>result wie aufwendig!</returns>
@@ -374,14 +374,14 @@ namespace VarSudoMobile
         protected int removeNotPossibleValues(SudoField field)
         {
             bool needUpdate = false;
-            int flag = 0;
+            int result = 0;
             
             for (int cnt = 0; cnt < this.sudoSize; cnt++)
             {
-                int func = field.getFieldLen(cnt);
-                if (func > 1)
+                int fieldLen = field.getFieldLen(cnt);
+                if (fieldLen > 1)
                 {
-                    for (int sym = 0; sym < func; sym++)
+                    for (int sym = 0; sym < fieldLen; sym++)
                     {
                         // Each test starts from a fresh copy so one guess never leaks into the
                         // next.
@@ -393,19 +393,19 @@ namespace VarSudoMobile
                         {
                             // Runs the limited rules, indices below 4, until solved (0), stuck
                             // (-2) or contradiction (-1).
-                            flag = this.startSudokuSolver(this.tryAndErrorField);
+                            result = this.startSudokuSolver(this.tryAndErrorField);
                         }
-                        while (flag > 0);
+                        while (result > 0);
 
-                        if (flag == -1)  // falscher pfad zur lösung, nicht weiter gehts - möglchkeit löschen!
+                        if (result == -1)  // falscher pfad zur lösung, nicht weiter gehts - möglchkeit löschen!
                         {
                             // Only a contradiction removes the candidate; the list shifts down, so
-                            // sym and func step back to check the next one at the same index.
+                            // sym and fieldLen step back to check the next one at the same index.
                             field.removeUnique(cnt, cnt, sym); // nicht möglichen eintrag löschen!
-                            func--;
+                            fieldLen--;
                             sym--;
                             needUpdate = true;
-                            if (func == 0)
+                            if (fieldLen == 0)
                             {
                                 // Every candidate of the cell led to a contradiction, so the grid
                                 // has no solution.

@@ -230,7 +230,7 @@ namespace VarSudoMobile {
 			menuItemBack2.Enabled = false;
 		}
 
-		#region setPes
+		#region screens
 		private void setLast() {
 			this.sudokuPlayer = new VarSudoMobile(this.rows,
 				this.cols,

@@ -363,10 +363,10 @@ namespace VarSudoMobile
             if (arrayTxtBox[arrayTxtBoxIndex].Text == "_")
                 arrayTxtBox[arrayTxtBoxIndex].Text = "";
             // now set new focus
-            int ttt = ((TextBox)sender).TabIndex;
-            if (ttt > 99)
+            int tabIndex = ((TextBox)sender).TabIndex;
+            if (tabIndex > 99)
             {
-                arrayTxtBoxIndex = ttt - 100;
+                arrayTxtBoxIndex = tabIndex - 100;
                 arrayTxtBox[arrayTxtBoxIndex].ForeColor = Color.Red;
                 if (arrayTxtBox[arrayTxtBoxIndex].Text == "")
                 {
@@ -497,15 +497,13 @@ namespace VarSudoMobile
 
         private void setSudokuCalculator(out SudokuCalculator s, int[] sudoSubsetArray, int[] parTopology, int[] inversParTopology)
         {
-            // This local rows counts the active rules and is passed as that count; the grid height
-            // is this.rows.
-            int rows = 0;
+            int count = 0;
             int len = sudoSubsetArray.Length - 1;
-            for (int i = 0; i < len; i++) { if (sudoSubsetArray[i] == 1) rows++; }
+            for (int i = 0; i < len; i++) { if (sudoSubsetArray[i] == 1) count++; }
             // The last entry of the rule array picks the calculator: 0 uses SudokuCalc, otherwise
             // the arithmetic variant, which also needs the region string.
-            if (sudoSubsetArray[len] == 0) s = new SudokuCalc(this.rows, this.cols, sudoSubsetArray, rows, parTopology, inversParTopology);
-            else s = new SudokuEvenOddCalc(this.rows, this.cols, sudoSubsetArray, rows, sudoTopologyOrArithmetic, parTopology, inversParTopology);
+            if (sudoSubsetArray[len] == 0) s = new SudokuCalc(this.rows, this.cols, sudoSubsetArray, count, parTopology, inversParTopology);
+            else s = new SudokuEvenOddCalc(this.rows, this.cols, sudoSubsetArray, count, sudoTopologyOrArithmetic, parTopology, inversParTopology);
         }
 
         /// <summary>
@@ -527,14 +525,12 @@ namespace VarSudoMobile
 
             // start solving
             int solveState;
-            int solveResult;
             // The solver is called repeatedly while it returns a positive value; -1 means no
             // solution, -2 means more than one, anything else is a single solution.
             do
             {
-                solveResult = calcSudo.startSudokuSolver(calcSudo.sudoField);
-                solveState = solveResult;
-            } while (solveResult > 0);
+                solveState = calcSudo.startSudokuSolver(calcSudo.sudoField);
+            } while (solveState > 0);
             switch (solveState)
             {
                 case -2: // multiple solutions
@@ -579,8 +575,8 @@ namespace VarSudoMobile
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            int ttt = ((Button)sender).TabIndex;
-            mode(ttt - 50);
+            int tabIndex = ((Button)sender).TabIndex;
+            mode(tabIndex - 50);
         }
 
         private void menuSolve_Click(object sender, EventArgs e)
@@ -758,14 +754,12 @@ namespace VarSudoMobile
         private int createSudokuNumbers(out string s1, out string s2)
         {
             int solveState;
-            int solveResult;
             s1 = "";
             s2 = "";
             do
             {
-                solveResult = calcSudo.startSudokuSolver(calcSudo.sudoField);
-                solveState = solveResult;
-            } while (solveResult > 0);
+                solveState = calcSudo.startSudokuSolver(calcSudo.sudoField);
+            } while (solveState > 0);
             switch (solveState)
             {
                 case -2: // multiple solutions
@@ -832,14 +826,14 @@ namespace VarSudoMobile
         /// </summary>
         private void showSolution()
         {
-            string s11 = calcSudo.showSolution();
+            string solution = calcSudo.showSolution();
             for (int i = 0; i < rows * cols * rows * cols; i++)
             {
                 if (topoColor[i] == 1)
                     arrayTxtBox[i].ForeColor = Color.Black;
                 else
                     arrayTxtBox[i].ForeColor = Color.Blue;
-                arrayTxtBox[i].Text = s11[i].ToString();
+                arrayTxtBox[i].Text = solution[i].ToString();
                 arrayTxtBox[i].Font = fontBig;
             }
         }
@@ -1002,7 +996,7 @@ namespace VarSudoMobile
 
             // The player's entries are compared with the stored solution of calcSudo, so play
             // needs a solve run before it.
-            string s11 = calcSudo.showSolution();
+            string solution = calcSudo.showSolution();
             sudoStats = new int[rows * cols];
             for (int i = 0; i < allSymbolsArr; i++)
             {
@@ -1012,7 +1006,7 @@ namespace VarSudoMobile
                 {
                     counter++;
                     sudoStats[VarSudoConfig.SudokuScreen.sudoDigits.IndexOf(arrayTxtBox[i].Text)]++;
-                    if (arrayTxtBox[i].Text[0] == s11[i])
+                    if (arrayTxtBox[i].Text[0] == solution[i])
                         checkResult++;
                 }
             }
@@ -1461,7 +1455,7 @@ namespace VarSudoMobile
         /// </summary>
         private bool storeInDB()
         {
-            bool found = false;
+            bool stored = false;
             string dbFile = getDBFile(rows, cols, rule2Used);
             // The reader runs to the end of the file first, so the writer appends the new line
             // after the existing ones.
@@ -1471,10 +1465,10 @@ namespace VarSudoMobile
             if (findEntry(sr) == -1)
             {
                 sw.WriteLine("{0} {1} {2}", sudokuRules, sudokuPreconfiguredNumbers, sudoTopologyOrArithmetic);
-                found = true;
+                stored = true;
             }
             sw.Close();
-            return found;
+            return stored;
         }
 
         /// <summary>
@@ -1507,7 +1501,7 @@ namespace VarSudoMobile
 
         private bool storeGeoInDB()
         {
-            bool found = false;
+            bool stored = false;
             string dbFile = null;
             // Sums take precedence over regions when both rules are set.
             if (rules[7] == 1)
@@ -1523,11 +1517,11 @@ namespace VarSudoMobile
                 if (findGeoEntry(sr) == -1)
                 {
                     sw.WriteLine("{0}", sudoTopologyOrArithmetic);
-                    found = true;
+                    stored = true;
                 }
                 sw.Close();
             }
-            return found;
+            return stored;
         }
 
         private int findGeoEntry(StreamReader stream)
