@@ -613,16 +613,16 @@ namespace VarSudoMobile
 						}
 						else // Test array of rules
 						{
-							String ts = "";
+							String sudoRules = "";
 							for(int i=0; i<sr.Length; i++)
 							{
 								if(sr[i]==1)
 								{
-									ts += i;
+									sudoRules += i;
 								}
 							}
-							String[] rueles = line.Split(' ');
-							if (rueles[0]==ts)
+							String[] words = line.Split(' ');
+							if (words[0]==sudoRules)
 							{
 								s++;
 							}

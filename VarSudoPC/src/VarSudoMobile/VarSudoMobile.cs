@@ -285,18 +285,18 @@ namespace VarSudoMobile
 			}
 
 			// There is one button per digit plus button 0, which clears a cell.
-			int keyboardRows = rows*cols;
-			keyboardButton = new Button[keyboardRows+1];
+			int buttonLen = rows*cols;
+			keyboardButton = new Button[buttonLen+1];
 			Button l_keyboardButton;
 			// max size of sudoku field
-			if(keyboardRows < 7)
+			if(buttonLen < 7)
 			{
-				for(int i=0; i <= keyboardRows; i++)
+				for(int i=0; i <= buttonLen; i++)
 				{
-					int pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*i/(keyboardRows+1));
+					int pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*i/(buttonLen+1));
 					int pointY = VarSudoConfig.SudokuScreen.keyboardPosition;
 					int height = 2*VarSudoConfig.SudokuScreen.moveButtonsHeigth;
-					int width = (VarSudoConfig.deviceWidth/(keyboardRows+1))-(VarSudoConfig.SudokuScreen.buttonDistance*2);
+					int width = (VarSudoConfig.deviceWidth/(buttonLen+1))-(VarSudoConfig.SudokuScreen.buttonDistance*2);
 					l_keyboardButton = new Button();
 					l_keyboardButton.Location = new System.Drawing.Point(pointX, pointY);
 					l_keyboardButton.Name = "button"+i;
@@ -322,20 +322,20 @@ namespace VarSudoMobile
 			}
 			else
 			{
-				for(int i=0; i <= keyboardRows; i++)
+				for(int i=0; i <= buttonLen; i++)
 				{
 					// The button count is rounded up to an even number and halved for each row.
 					// For orders 9 there are 10 buttons, 5 per row, each 2/10 of the width wide.
-					int pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*2*i/(keyboardRows+1+((keyboardRows+1)%2)));
+					int pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*2*i/(buttonLen+1+((buttonLen+1)%2)));
 					int pointY = VarSudoConfig.SudokuScreen.keyboardPosition;
 					int height = VarSudoConfig.SudokuScreen.moveButtonsHeigth;
-					int width = (VarSudoConfig.deviceWidth*2/(keyboardRows+1+((keyboardRows+1)%2)))-(VarSudoConfig.SudokuScreen.buttonDistance*2);
+					int width = (VarSudoConfig.deviceWidth*2/(buttonLen+1+((buttonLen+1)%2)))-(VarSudoConfig.SudokuScreen.buttonDistance*2);
 					l_keyboardButton = new Button();
 					// The second half of the buttons moves to the lower row and starts again at
 					// the left edge. For orders 9, buttons 5 to 9 move down.
-					if(i >=  ((keyboardRows+2)/2))
+					if(i >=  ((buttonLen+2)/2))
 					{
-						pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*2*(i-(keyboardRows+1+((keyboardRows+1)%2))/2 + ((keyboardRows+1)%2))/(keyboardRows+1+((keyboardRows+1)%2)));
+						pointX = VarSudoConfig.SudokuScreen.buttonDistance+(VarSudoConfig.deviceWidth*2*(i-(buttonLen+1+((buttonLen+1)%2))/2 + ((buttonLen+1)%2))/(buttonLen+1+((buttonLen+1)%2)));
 						pointY = VarSudoConfig.SudokuScreen.keyboardPosition+VarSudoConfig.SudokuScreen.moveButtonsHeigth+VarSudoConfig.SudokuScreen.buttonDistance;
 					}
 					l_keyboardButton.Location = new System.Drawing.Point(pointX, pointY);
@@ -367,58 +367,58 @@ namespace VarSudoMobile
 		{
 			// A digit key is accepted only if a button exists for it. Keys A, B and C stand for
 			// digits 10 to 12 and are ignored on smaller grids.
-			int keyboardRows = rows*cols+1;
+			int buttonLen = rows*cols+1;
 			Keys code = e.KeyCode;
 			switch (code) 
 			{
 				case Keys.D0:
 				case Keys.NumPad0:
-					if(0 < keyboardRows) { mode(0); }
+					if(0 < buttonLen) { mode(0); }
 					break;
 				case Keys.D1:
 				case Keys.NumPad1:
-					if(1 < keyboardRows) { mode(1); }
+					if(1 < buttonLen) { mode(1); }
 					break;
 				case Keys.D2:
 				case Keys.NumPad2:
-					if(2 < keyboardRows) { mode(2); }
+					if(2 < buttonLen) { mode(2); }
 					break;
 				case Keys.D3:
 				case Keys.NumPad3:
-					if(3 < keyboardRows) { mode(3); }
+					if(3 < buttonLen) { mode(3); }
 					break;
 				case Keys.D4:
 				case Keys.NumPad4:
-					if(4 < keyboardRows) { mode(4); }
+					if(4 < buttonLen) { mode(4); }
 					break;
 				case Keys.D5:
 				case Keys.NumPad5:
-					if(5 < keyboardRows) { mode(5); }
+					if(5 < buttonLen) { mode(5); }
 					break;
 				case Keys.D6:
 				case Keys.NumPad6:
-					if(6 < keyboardRows) { mode(6); }
+					if(6 < buttonLen) { mode(6); }
 					break;
 				case Keys.D7:
 				case Keys.NumPad7:
-					if(7 < keyboardRows) { mode(7); }
+					if(7 < buttonLen) { mode(7); }
 					break;
 				case Keys.D8:
 				case Keys.NumPad8:
-					if(8 < keyboardRows) { mode(8); }
+					if(8 < buttonLen) { mode(8); }
 					break;
 				case Keys.D9:
 				case Keys.NumPad9:
-					if(9 < keyboardRows) { mode(9); }
+					if(9 < buttonLen) { mode(9); }
 					break;
 				case Keys.A:
-					if(10 < keyboardRows) { mode(10); }
+					if(10 < buttonLen) { mode(10); }
 					break;
 				case Keys.B:
-					if(11 < keyboardRows) { mode(11); }
+					if(11 < buttonLen) { mode(11); }
 					break;
 				case Keys.C:
-					if(12 < keyboardRows) { mode(12); }
+					if(12 < buttonLen) { mode(12); }
 					break;
 				// The arrow codes match the arrow buttons: -1 left, -3 right, -5 up, -4 down.
 				case Keys.Down:
@@ -668,17 +668,15 @@ namespace VarSudoMobile
 			}
 
 			// startSudokuSolver -1 not solveable, -2 solveable, 0 not startable
-			int results;
 			int retCode;
 			// startSudokuSolver is called again as long as it returns a positive value. Only a
 			// result of 0 or below ends the loop.
 			do
 			{
 				retCode = calcSudo.startSudokuSolver(calcSudo.sudoField);
-				results = retCode;
 			} while (retCode > 0);
 
-			switch (results)
+			switch (retCode)
 			{
 				case -2:
 					menuSolve.Text = "Solve 1";
@@ -854,8 +852,8 @@ namespace VarSudoMobile
 			// calculate Topology vector
 			int[] sudoTopology;
 			int[] sudoInversTopology;
-			string strTestCreate;
-			string strTestCreateTopo;
+			string solution1;
+			string solution2;
 
 			// instance all sudoku logics
 			int orders = rows * cols;
@@ -897,7 +895,7 @@ namespace VarSudoMobile
 				do
 				{
 					// Do solve calculation
-					if(createSudokuNumbers(out strTestCreate, out strTestCreateTopo) != -2)
+					if(createSudokuNumbers(out solution1, out solution2) != -2)
 					{
 						break;
 					}
@@ -914,12 +912,12 @@ namespace VarSudoMobile
 								// Only the first cell where the two solutions differ gets a value.
 								// That one clue rules out the second solution, and the loop starts
 								// again from a new solver.
-								if(strTestCreate[j] != strTestCreateTopo[j] && i == 0)
+								if(solution1[j] != solution2[j] && i == 0)
 								{
 									// only once, one field
 									i++;
 									// set slightly wrong numbers and found the right field with arraytxt test sudo
-									arrayTxtBox[j].Text = strTestCreate[j].ToString();
+									arrayTxtBox[j].Text = solution1[j].ToString();
 								}
 								// write back the sudoku without not accessable numbers
 								calcSudo.sudoField.setField(j, arrayTxtBox[j].Text);
@@ -956,25 +954,23 @@ namespace VarSudoMobile
 		/// For -2 both strings receive the first two solutions, which the caller compares cell by
 		/// cell.
 		/// </summary>
-		private int createSudokuNumbers(out string strTestCreate, out string strTestCreateTopo)
+		private int createSudokuNumbers(out string solution1, out string solution2)
 		{
-			strTestCreate = "";
-			strTestCreateTopo = "";
+			solution1 = "";
+			solution2 = "";
 
 			// startSudokuSolver -1 not solveable, -2 solveable, 0 not startable
-			int results;
 			int retCode;
 			do
 			{
 				retCode = calcSudo.startSudokuSolver(calcSudo.sudoField);
-				results = retCode;
 			} while (retCode > 0);
-			switch (results)
+			switch (retCode)
 			{
 				case -2:
 					menuSolve.Text = "Solve 1";
-					strTestCreate = calcSudo.showSolution1();
-					strTestCreateTopo = calcSudo.showSolution2();
+					solution1 = calcSudo.showSolution1();
+					solution2 = calcSudo.showSolution2();
 					break;
 				case -1:
 					menuSolve.Text = "Solve {}";
@@ -999,7 +995,7 @@ namespace VarSudoMobile
 
 		private void showSolution2()
 		{
-			string sb = calcSudo.showSolution2();
+			string solution = calcSudo.showSolution2();
 			for (int i = 0; i < rows*cols*rows*cols; i++)
 			{
 				if(topoColor[i] == 1)
@@ -1012,13 +1008,13 @@ namespace VarSudoMobile
 				}
 				// The solution string must hold at least rows*cols*rows*cols characters. Only the
 				// text changes. Givens keep their black colour.
-				this.arrayTxtBox[i].Text = sb[i].ToString();
+				this.arrayTxtBox[i].Text = solution[i].ToString();
 			}
 		}
 
 		private void showSolution1()
 		{
-			string sb = calcSudo.showSolution1();
+			string solution = calcSudo.showSolution1();
 			for (int i = 0; i < rows*cols*rows*cols; i++)
 			{
 				if(topoColor[i] == 1)
@@ -1029,12 +1025,12 @@ namespace VarSudoMobile
 				{
 					this.arrayTxtBox[i].ForeColor = Color.Blue;
 				}
-				this.arrayTxtBox[i].Text = sb[i].ToString();
+				this.arrayTxtBox[i].Text = solution[i].ToString();
 			}
 		}
 		private void showSolution()
 		{
-			string sb = calcSudo.showSolution();
+			string solution = calcSudo.showSolution();
 			for (int i = 0; i < rows*cols*rows*cols; i++)
 			{
 				if(topoColor[i] == 1)
@@ -1045,7 +1041,7 @@ namespace VarSudoMobile
 				{
 					this.arrayTxtBox[i].ForeColor = Color.Blue;
 				}
-				this.arrayTxtBox[i].Text = sb[i].ToString();
+				this.arrayTxtBox[i].Text = solution[i].ToString();
 				this.arrayTxtBox[i].Font = this.fontBig;
 			}
 		}
@@ -1205,16 +1201,15 @@ namespace VarSudoMobile
 		}
 
 		/// <summary>
-		/// Counts the cells holding exactly one valid digit (emptyField actually counts filled
-		/// cells) and how often each digit appears. When every cell is filled, the grid is compared
-		/// with the solution.
+		/// Counts the cells holding exactly one valid digit and how often each digit appears. When
+		/// every cell is filled, the grid is compared with the solution.
 		/// </summary>
 		private void checkEmptyFieldOrSolution()
 		{
 			int orders = rows * cols;
 			int sqr_orders = orders * orders;
-			int emptyField=0;
-			int isGameSolved = 0;
+			int fieldFilled=0;
+			int correctNumber = 0;
 			string solvedGame = calcSudo.showSolution();
 			sudoStats = new int[orders];
 			for (int i = 0; i < sqr_orders; i++)
@@ -1222,13 +1217,13 @@ namespace VarSudoMobile
 				// only a correct character digit is counted
 				if(arrayTxtBox[i].Text.Length == 1 && VarSudoConfig.SudokuScreen.sudoDigits.Contains(arrayTxtBox[i].Text))
 				{
-					emptyField++;
+					fieldFilled++;
 					sudoStats[VarSudoConfig.SudokuScreen.sudoDigits.IndexOf(arrayTxtBox[i].Text)]++;
 					// The solver has to have run already. calcSudo.showSolution gives the
 					// reference solution.
 					if(arrayTxtBox[i].Text[0] == solvedGame[i])
 					{
-						isGameSolved++;
+						correctNumber++;
 					}
 				}
 			}
@@ -1241,11 +1236,11 @@ namespace VarSudoMobile
 				// filled cells, for example "9 9 8 ... : 79".
 				this.labelSolveState.Text+=sudoStats[i].ToString()+" ";
 			}
-			this.labelSolveState.Text+=": "+emptyField.ToString();
+			this.labelSolveState.Text+=": "+fieldFilled.ToString();
 
-			if(emptyField == sqr_orders)
+			if(fieldFilled == sqr_orders)
 			{
-				if(isGameSolved == sqr_orders)
+				if(correctNumber == sqr_orders)
 				{
 					MessageBox.Show("Sudoku solved");
 					backToChooseSudoku();
@@ -1688,9 +1683,7 @@ namespace VarSudoMobile
 			{
 				if(k < sudoTopologyOrArithmetic.Length)
 				{
-					// NEW !!! WORKS ALSO FOR > 9
-					char tmp = sudoTopologyOrArithmetic[k];
-					topoDigit = VarSudoConfig.SudokuScreen.sudoDigits.IndexOf(tmp);
+					topoDigit = VarSudoConfig.SudokuScreen.sudoDigits.IndexOf(sudoTopologyOrArithmetic[k]);
 					// Characters outside the group range are skipped. If a group gets more than
 					// fieldLen cells, its slots run into the next group's slots.
 					if(topoDigit != -1 && topoDigit < fieldLen)

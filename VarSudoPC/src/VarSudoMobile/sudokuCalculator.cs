@@ -218,14 +218,14 @@ namespace VarSudoMobile
                 int len1 = field.getFieldLen(i);
                 // Only candidate sets from 2 to rowsCols-2 are tried, since larger ones cannot
                 // free any cell.
-                int leno1 = rowsCols - 2;
-                if (len1 > 1 && len1 <= leno1)
+                int limit = rowsCols - 2;
+                if (len1 > 1 && len1 <= limit)
                 {
                     for (int j = 0; j < sudoSubset.Length; j++)
                     {
                         int v = 0;//number of opportunities in the block > 1
                         int l = 0;//number of possibilities related to situation < = n
-                        //used in the cell a remaining N - couples (n <= leno1)
+                        //used in the cell a remaining N - couples (n <= limit)
                         int[] arrInd = new int[rowsCols];
                         for (int m = 0; m < rowsCols; m++)
                         {
@@ -324,7 +324,7 @@ namespace VarSudoMobile
         //This method is the basis of backtracking - settings the unclear entries to all characters.
         protected int tryAllPossibilities(SudoField field)
         {
-            int isAlgorithmNumberOne = 1;  //Flag for algorithm solution
+            int continueLoop = 1;  //Flag for algorithm solution
             char instanceDigit;
             int ambigousCellDigits = sudoSize - field.getStats(1);//Count of cells,can be more than one number
             // Counts like a mixed-radix counter over the unsolved cells: the first cell steps
@@ -352,7 +352,7 @@ namespace VarSudoMobile
                 tryAndErrorField.setFieldDigit(fieldSize, instanceDigit);
             }
             int increment = 0; //counter for incrementing the next field in the field-index -> backtrack
-            while (isAlgorithmNumberOne == 1)
+            while (continueLoop == 1)
             {//it is the init level, first instance
                 for (j = 0; j < ambigousCellDigits; j++)
                 {
@@ -415,7 +415,7 @@ namespace VarSudoMobile
                     return -2; //More than one possible solution exists
                 }
                 //start a new loop with initialized indexInField
-                isAlgorithmNumberOne = 1;
+                continueLoop = 1;
                 increment = 1; //to go on with the next indexInField
             }
             return -1; 
