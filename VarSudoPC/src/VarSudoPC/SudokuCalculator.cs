@@ -270,7 +270,7 @@ namespace VarSudoPC
 			{
 				return field.algorithmNumber = 1;
 			}
-			return field.algorithmNumber = ++field.algorithmNumber;
+			return ++field.algorithmNumber;
 		}
 
                 //
@@ -280,7 +280,7 @@ namespace VarSudoPC
 		protected int removeNotPossibleValues(SudoField field)
 		{
 			bool removed = false;
-			int proofA;
+			int result;
 				
 			for (int cntIndex = 0; cntIndex < sudoSize; cntIndex++)
 			{
@@ -295,12 +295,12 @@ namespace VarSudoPC
 						// solved, stuck or contradiction.
 						tryAndErrorField.setFieldDigit(cntIndex, field.getFieldDigit(cntIndex, cntField));
 						
-						while ((proofA = startSudokuSolver(tryAndErrorField)) > 0)
+						while ((result = startSudokuSolver(tryAndErrorField)) > 0)
                                                 {};
                                                                
 						// Only a proven contradiction removes the candidate; the loop index steps
 						// back because the string got shorter.
-						if (proofA == -1)
+						if (result == -1)
 						{
 							field.removeUnique(cntIndex, cntIndex, cntField);
 							lenIndex = lenIndex - 1;
@@ -319,7 +319,7 @@ namespace VarSudoPC
 			{
 				return field.algorithmNumber = 1;
 			}
-			return field.algorithmNumber = ++field.algorithmNumber;
+			return ++field.algorithmNumber;
 		}
 
                 //

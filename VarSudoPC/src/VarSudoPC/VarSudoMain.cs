@@ -275,13 +275,13 @@ namespace VarSudoPC
         /// </summary>
         private void findSubKindRowCols(int subKindNumber)
         {
-            int[] TestSubKind;
+            int[] subKind;
             int size = rows * cols;
-            findSubSizeNumbers(out TestSubKind, size);
+            findSubSizeNumbers(out subKind, size);
             // The action buttons share this handler, so their indices must be skipped here.
-            if (subKindNumber < TestSubKind.Length)
+            if (subKindNumber < subKind.Length)
             {
-                rows = TestSubKind[subKindNumber];
+                rows = subKind[subKindNumber];
                 cols = size / rows;
                 if (subKindNumber % 2 == 1) rule2Used = true; else rule2Used = false;
             }
@@ -472,8 +472,8 @@ namespace VarSudoPC
             // Button
             for (int i = 0; i < s0.Length; i++)
             {
-                if ((i % 2) == 0) s0[i].Location = new System.Drawing.Point(posx1, posy + (heigth + distance) * (int)(i / 2));
-                else s0[i].Location = new System.Drawing.Point(posx2, posy + (heigth + distance) * (int)(i / 2));
+                if ((i % 2) == 0) s0[i].Location = new System.Drawing.Point(posx1, posy + (heigth + distance) * (i / 2));
+                else s0[i].Location = new System.Drawing.Point(posx2, posy + (heigth + distance) * (i / 2));
                 s0[i].Name = "button"+(i+1);
                 s0[i].Size = new System.Drawing.Size(width, heigth);
                 s0[i].TabIndex = i;
@@ -540,17 +540,17 @@ namespace VarSudoPC
         private int allStats()
         {
             int found = 0;
-            int[] SubKindOne;
+            int[] subKind;
             bool rule2Test = true;
-            findSubSizeNumbers(out SubKindOne, rows * cols);
-            for (int sub = 0; sub < SubKindOne.Length; sub++)
+            findSubSizeNumbers(out subKind, rows * cols);
+            for (int sub = 0; sub < subKind.Length; sub++)
             {
                 // Flips before each slot so even slots test false and odd slots test true,
                 // matching findSubKindRowCols.
                 rule2Test = !rule2Test;  // 2,0,3,0,4,0 ...
-                if (SubKindOne[sub] > 0)
+                if (subKind[sub] > 0)
                 {
-                    found = found + databaseStats(SubKindOne[sub], rows * cols / SubKindOne[sub], rule2Test, null);
+                    found = found + databaseStats(subKind[sub], rows * cols / subKind[sub], rule2Test, null);
                 }
             }
             return found;

@@ -500,7 +500,7 @@ namespace VarSudoPC
                     arrayTxtBox[index].Size = new System.Drawing.Size(sizeSelect, sizeSelect);
                     arrayTxtBox[index].WordWrap = true;
                     arrayTxtBox[index].Multiline = true;
-                    arrayTxtBox[index].Font = (Font)fontBig;
+                    arrayTxtBox[index].Font = fontBig;
                     arrayTxtBox[index].Visible = true;
                     arrayTxtBox[index].ForeColor = Color.Black;
                     
@@ -693,8 +693,8 @@ namespace VarSudoPC
         /// </summary>
         void button1_Click(object sender, System.EventArgs e)
         {
-            int vmi = ((Button)sender).TabIndex;
-            mode(vmi - 50);
+            int tabIndex = ((Button)sender).TabIndex;
+            mode(tabIndex - 50);
         }
 
         /// <summary>
@@ -978,7 +978,7 @@ namespace VarSudoPC
                 else
                     arrayTxtBox[i1].ForeColor = Color.Blue;
                 arrayTxtBox[i1].Text = solution[i1].ToString();
-                arrayTxtBox[i1].Font = (Font)fontBig;
+                arrayTxtBox[i1].Font = fontBig;
             }
 
         }
@@ -1064,7 +1064,7 @@ namespace VarSudoPC
                     {
                         arrayTxtBox[arrayTxtBoxIndex].Text = "";
                         topoColor[arrayTxtBoxIndex] = 0;
-                        arrayTxtBox[arrayTxtBoxIndex].Font = (Font)fontBig;
+                        arrayTxtBox[arrayTxtBoxIndex].Font = fontBig;
                     }
                 }
             }
@@ -1164,7 +1164,7 @@ namespace VarSudoPC
             {
                 arrayTxtBox[i1].BackColor = Color.White;
                 arrayTxtBox[i1].ForeColor = Color.Black;
-                arrayTxtBox[i1].Font = (Font)fontBig;
+                arrayTxtBox[i1].Font = fontBig;
             }
             varSudoMode = VarSudoMode.VarSudoLoadMode;
             databaseLoadEntry();
@@ -1437,7 +1437,7 @@ namespace VarSudoPC
                 for (int i = 0; i < sudokuRules.Length; i++)
                 {
                     // Each rule digit becomes a flag. Characters outside '0'..'7' are ignored.
-                    int digit = ((int)(sudokuRules[i])) - 48;
+                    int digit = sudokuRules[i] - 48;
                     if (digit >= 0 && digit <= 7)
                         rules[digit] = 1;
                 }
@@ -1764,14 +1764,14 @@ namespace VarSudoPC
                     topoColor[arrayTxtBoxIndex] = 0;
                     if (arrayTxtBox[arrayTxtBoxIndex].Text.Length > 1)// possibilities
                         arrayTxtBox[arrayTxtBoxIndex].Text = "";// clean up
-                    arrayTxtBox[arrayTxtBoxIndex].Font = (Font)fontBig;
+                    arrayTxtBox[arrayTxtBoxIndex].Font = fontBig;
                 }
                 else
                 {
                     if (topoColor[arrayTxtBoxIndex] == 0)
                     {
                         topoColor[arrayTxtBoxIndex] = 2; //PossibilityMode
-                        arrayTxtBox[arrayTxtBoxIndex].Font = (Font)fontSmall;
+                        arrayTxtBox[arrayTxtBoxIndex].Font = fontSmall;
                     }
                 }
             }
@@ -1790,7 +1790,7 @@ namespace VarSudoPC
                     arrayTxtBox[i1].Text = "";
                     topoColor[i1] = 0;
                 }
-                arrayTxtBox[i1].Font = (Font)fontBig;
+                arrayTxtBox[i1].Font = fontBig;
             }
         }
 
@@ -1818,7 +1818,7 @@ namespace VarSudoPC
                     if ((topoColor[i1] == 2) && (arrayTxtBox[i1].Text.IndexOf(sol[i1]) == -1))
                     {
                         arrayTxtBox[i1].Text = "";
-                        arrayTxtBox[i1].Font = (Font)fontBig;
+                        arrayTxtBox[i1].Font = fontBig;
                         topoColor[i1] = 0;
                     }
  
@@ -1836,7 +1836,7 @@ namespace VarSudoPC
                     if (arrayTxtBox[arrayTxtBoxIndex].Text.IndexOf(sol[arrayTxtBoxIndex]) == -1)
                     {
                         arrayTxtBox[arrayTxtBoxIndex].Text = "";
-                        arrayTxtBox[arrayTxtBoxIndex].Font = (Font)fontBig;
+                        arrayTxtBox[arrayTxtBoxIndex].Font = fontBig;
                         topoColor[arrayTxtBoxIndex] = 0;
                     }                
                 }
@@ -1855,14 +1855,14 @@ namespace VarSudoPC
                 topoColor[arrayTxtBoxIndex] = 0; //normalmode
                 if (arrayTxtBox[arrayTxtBoxIndex].Text.Length > 1)// possibilities
                     arrayTxtBox[arrayTxtBoxIndex].Text = "";// clean up
-                arrayTxtBox[arrayTxtBoxIndex].Font = (Font)fontBig;
+                arrayTxtBox[arrayTxtBoxIndex].Font = fontBig;
             }
             else
             {
                 if (topoColor[arrayTxtBoxIndex] == 0) //normalmode create Possib
                 {
                     topoColor[arrayTxtBoxIndex] = 2; //possibilityMode
-                    arrayTxtBox[arrayTxtBoxIndex].Font = (Font)fontSmall; // setTxtFont
+                    arrayTxtBox[arrayTxtBoxIndex].Font = fontSmall; // setTxtFont
 
                     arrayTxtBox[arrayTxtBoxIndex].Text = this.createPossibilities(arrayTxtBoxIndex); //Create Possib
                 }
@@ -1879,7 +1879,7 @@ namespace VarSudoPC
                         if (topoColor[i1] == 0 && arrayTxtBox[i1].Text == "")//update all possible indices and font
                         {
                             topoColor[i1] = 2;
-                            arrayTxtBox[i1].Font = (Font)fontSmall;
+                            arrayTxtBox[i1].Font = fontSmall;
                             arrayTxtBox[i1].ForeColor = Color.Blue;
                             arrayTxtBox[i1].Text = createPossibilities(i1);
                         }
